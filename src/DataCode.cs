@@ -175,9 +175,10 @@ namespace ZenviNo
         #region 内部方法
         internal void DataUp()
         {
-            // The current upstream pose is stored as the teaching pose only when an upstream list
-            // was received. Later runs measure the part's movement against this pose.
-            if (L_result0.Count != 0)
+            // The current upstream pose is stored as the teaching pose when an upstream list or a
+            // single upstream pose was received. Later runs measure the part's movement against
+            // this pose.
+            if (L_result0.Count != 0 || sender1 is XYU)
             {
                 this.templatePose.Clear();
                 XYU w = new XYU();
