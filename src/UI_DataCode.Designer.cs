@@ -116,6 +116,7 @@ namespace ZenviNo
             this.PDF417.Text = "PDF417";
             this.AztecCode.Location = new System.Drawing.Point(820, 121);
             this.AztecCode.Text = "Aztec";
+            this.GS1DataMatrix.AutoSize = true;
             this.GS1DataMatrix.Location = new System.Drawing.Point(580, 146);
             this.GS1DataMatrix.Text = "GS1 DataMatrix";
             this.GS1QRCode.Location = new System.Drawing.Point(700, 146);

@@ -19,6 +19,18 @@ namespace ZenviNo.Tests
         /// </summary>
         static readonly string Two = App.Image(("FIRST-1", 150, 240, 20), ("SECOND-2", 480, 240, -30));
 
+        /// <summary>
+        /// A module on Two with a model trained on it, set to read 2 codes in the whole image.
+        /// </summary>
+        static DataCode TwoCodesInTheWholeImage()
+        {
+            DataCode module = App.Module(Two);
+            App.Train(Two, App.Dialog.QRCode);
+            App.Dialog.cNumericUpDown6.Value = 2;
+            App.Dialog.cRadioBox1.Checked = true;
+            return module;
+        }
+
         [Fact]
         public void Start_ShowsJobModuleListImageWindowAndOutputList()
         {
@@ -159,10 +171,7 @@ namespace ZenviNo.Tests
         [Fact]
         public void ExeModule_ReadsUpToCNumCodesInTheImageOrTheRectangle()
         {
-            DataCode module = App.Module(Two);
-            App.Train(Two, App.Dialog.QRCode);
-            App.Dialog.cNumericUpDown6.Value = 2;
-            App.Dialog.cRadioBox1.Checked = true;
+            DataCode module = TwoCodesInTheWholeImage();
             App.Dialog.btn_run.PerformClick();
             Assert.Equal(new[] { "FIRST-1", "SECOND-2" }, App.Found.OrderBy(s => s));
             var first = App.Dialog.dgv_barcordFindResult.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "FIRST-1").Cells;
@@ -191,10 +200,7 @@ namespace ZenviNo.Tests
         [Fact]
         public void ClickResult_RedrawsOnlyThatCode()
         {
-            App.Module(Two);
-            App.Train(Two, App.Dialog.QRCode);
-            App.Dialog.cNumericUpDown6.Value = 2;
-            App.Dialog.cRadioBox1.Checked = true;
+            TwoCodesInTheWholeImage();
             App.Dialog.btn_run.PerformClick();
             int row = System.Array.IndexOf(App.Found, "SECOND-2");
             typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -251,10 +257,7 @@ namespace ZenviNo.Tests
         [Fact]
         public void SaveAndOpen_BringsTheJobBackAndItsRunReadsTheSameCodes()
         {
-            DataCode module = App.Module(Two);
-            App.Train(Two, App.Dialog.QRCode);
-            App.Dialog.cNumericUpDown6.Value = 2;
-            App.Dialog.cRadioBox1.Checked = true;
+            DataCode module = TwoCodesInTheWholeImage();
             App.Dialog.Hide();
             Cthread job = module.GetJoeName();
             job.Run();
