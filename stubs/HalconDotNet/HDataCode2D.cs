@@ -1,6 +1,8 @@
 // Stand-in for HALCON's 2D data code reader (HalconDotNet), written for this program: only the
 // members it calls. Decoding is handed on to ZXing.Net. ZXing.Net reads no Micro QR: a
 // "Micro QR Code" model is created, trained, written and read like the others but finds nothing.
+// ZXing.Net gives an Aztec symbol's turn only within a quarter turn, and reads PDF417 only a little
+// turned.
 // The .dcm file is a plain text file of this stand-in's own: the symbol type, then name=value.
 using System;
 using System.Collections.Generic;
