@@ -261,8 +261,10 @@ namespace ZenviNo
                 Loadfrom = true;
                 if (DataCodelname == null) DataCodelname = new List<string>(); else DataCodelname.Clear();
                 if (DatacodeModel == string.Empty) DatacodeModel = Path.Combine(Environment.CurrentDirectory, @"DataCodeModel\");
-                // The model folder must already exist. Otherwise GetFiles throws and the load
-                // reports a failure.
+                if ((!Directory.Exists(DatacodeModel)))
+                {
+                    Directory.CreateDirectory(DatacodeModel);
+                }
                 string[] fileNames = Directory.GetFiles(DatacodeModel);
                 foreach (var item in fileNames)
                 {
@@ -515,6 +517,10 @@ namespace ZenviNo
                 {
                     // Without "all", every checked symbology is trained on its own. Each success
                     // writes its own .dcm file, and each failure shows its own message.
+                    if ((!Directory.Exists(DatacodeModel)))
+                    {
+                        Directory.CreateDirectory(DatacodeModel);
+                    }
                     if (UI_DataCode.Instance.DataMatrixECC200.Checked)
                     {
                         DataMatrixECC200ID.CreateDataCode2dModel("Data Matrix ECC 200", new HTuple(), new HTuple());
@@ -796,10 +802,9 @@ namespace ZenviNo
                 }
                 else
                 {
-                    // Exactly the first 18 grid rows are written back as name/value pairs, so the
-                    // grid must hold at least 18 rows filled by ReadSelctModel. Each cell must
-                    // hold a string, or the cast throws.
-                    for (int i = 0; i < 18; i++)
+                    // Every grid row filled by ReadSelctModel is written back as a name/value
+                    // pair. Each cell must hold a string, or the cast throws.
+                    for (int i = 0; i < UI_DataCode.Instance.dataGridView1.Rows.Count; i++)
                     {
                         ReadselctModel.SetDataCode2dParam((string)UI_DataCode.Instance.dataGridView1.Rows[i].Cells[0].Value, (string)UI_DataCode.Instance.dataGridView1.Rows[i].Cells[1].Value);
                     }

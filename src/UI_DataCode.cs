@@ -22,7 +22,7 @@ namespace ZenviNo
             linkControls1.DropDown += (s, e) => linkControls1.Fill(module.GetJoeName());
             linkControls2.DropDown += (s, e) => linkControls2.Fill(module.GetJoeName());
             linkControls1.SelectedIndexChanged += (s, e) => Set(() => { module.Linkstring = (string)linkControls1.SelectedItem; module.Getimage(); });
-            linkControls2.SelectedIndexChanged += (s, e) => Set(() => { module.Linkstring0 = (string)linkControls2.SelectedItem; module.Getimage(); });
+            linkControls2.SelectedIndexChanged += (s, e) => Set(() => { module.Linkstring0 = (string)linkControls2.SelectedItem; module.Getimage(); module.DataUp(); });
             btn_selectPath.Click += (s, e) => module.Selectpath();
             btn_createModel.Click += (s, e) => module.CreateDataModel();
             Modelselect.SelectedIndexChanged += (s, e) => { if (Modelselect.SelectedItem != null) Set(module.ReadSelctModel); };

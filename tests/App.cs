@@ -14,7 +14,7 @@ namespace ZenviNo.Tests
 {
     /// <summary>
     /// The program as the start command opens it, shared by the tests; each test works in a
-    /// folder of its own.
+    /// folder of its own, with no DataCodeModel folder yet.
     /// </summary>
     static class App
     {
@@ -32,7 +32,6 @@ namespace ZenviNo.Tests
         internal static void Fresh()
         {
             Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "zenvino", Guid.NewGuid().ToString("N"))).FullName;
-            Directory.CreateDirectory(Models);
         }
 
         /// <summary>

@@ -106,17 +106,17 @@ namespace ZenviNo.Tests
         public void CreateDataModel_AllWritesTheFirstKindThatReads_SingleKindsEachOrFail()
         {
             App.Module(Two);
+            Directory.Delete(App.Models);
             App.Dialog.module.imageDirectoryPath = Two;
-            App.Dialog.Allcheck.Checked = true;
-            App.Dialog.btn_createModel.PerformClick();
-            App.Dialog.btn_createModel.PerformClick();
-            App.Dialog.Allcheck.Checked = false;
-            Assert.Equal("QR Code", File.ReadLines(Path.Combine(App.Models, "模板1.dcm")).First());
-            UI_MessageBox.Instance.lbl_message.Text = "";
             App.Dialog.DataMatrixECC200.Checked = App.Dialog.QRCode.Checked = true;
             App.Dialog.btn_createModel.PerformClick();
             App.Dialog.DataMatrixECC200.Checked = App.Dialog.QRCode.Checked = false;
             Assert.Equal("\r\n创建模型失败！！！", UI_MessageBox.Instance.lbl_message.Text);
+            App.Dialog.Allcheck.Checked = true;
+            App.Dialog.btn_createModel.PerformClick();
+            App.Dialog.btn_createModel.PerformClick();
+            App.Dialog.Allcheck.Checked = false;
+            Assert.Equal("QR Code", File.ReadLines(Path.Combine(App.Models, "模板2.dcm")).First());
             Assert.Equal(new[] { "模板0.dcm", "模板1.dcm", "模板2.dcm" }, App.Dialog.Modelselect.Items.Cast<string>());
             Assert.Equal(new[] { "模板0.dcm", "模板1.dcm", "模板2.dcm" }, Directory.GetFiles(App.Models).Select(Path.GetFileName).OrderBy(n => n));
         }
@@ -140,6 +140,7 @@ namespace ZenviNo.Tests
             App.Module(Two);
             App.Train(Two, App.Dialog.QRCode);
             App.Dialog.dataGridView1.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == "contrast_min").Cells[1].Value = "20";
+            App.Dialog.dataGridView1.Rows.RemoveAt(App.Dialog.dataGridView1.Rows.Count - 1);
             App.Dialog.btn_writeModel.PerformClick();
             Assert.Contains("contrast_min=20", File.ReadLines(Path.Combine(App.Models, "模板0.dcm")));
             App.Dialog.Modelselect.SelectedIndex = -1;
@@ -245,7 +246,6 @@ namespace ZenviNo.Tests
             Upstream(200, 200, 0);
             App.Dialog.linkControls2.Fill(job);
             App.Dialog.linkControls2.SelectedItem = "定位1.位置";
-            App.Dialog.ShowModule(module);
             Upstream(200, 350, 0.1);
             App.Dialog.btn_run.PerformClick();
             Assert.Equal(new[] { "RIGHT" }, App.Found);
