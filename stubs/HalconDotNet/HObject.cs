@@ -12,16 +12,12 @@ namespace HalconDotNet
     [Serializable]
     public class HObject
     {
-        public virtual bool IsInitialized() => false;
     }
 
     [Serializable]
     public class HRegion : HObject
     {
         internal double row1, column1, row2, column2;
-        bool initialized;
-
-        public override bool IsInitialized() => initialized;
 
         public void GenRectangle1(HTuple row1, HTuple column1, HTuple row2, HTuple column2)
         {
@@ -29,7 +25,6 @@ namespace HalconDotNet
             this.column1 = column1;
             this.row2 = row2;
             this.column2 = column2;
-            initialized = true;
         }
     }
 
@@ -40,7 +35,7 @@ namespace HalconDotNet
         internal int width, height;
         internal HRegion domain;
 
-        public override bool IsInitialized() => gray != null;
+        public bool IsInitialized() => gray != null;
 
         public void ReadImage(HTuple fileName)
         {
@@ -96,8 +91,6 @@ namespace HalconDotNet
         {
             if (obj is HXLD xld) contours.AddRange(xld.contours);
         }
-
-        public override bool IsInitialized() => contours.Count > 0;
 
         /// <summary>
         /// Area, centre and point order of each contour, by the shoelace formula.
