@@ -31,7 +31,7 @@ namespace ZenviNo
         /// </summary>
         internal string GetoneImage() => outputs.Find(o => o.Item2 == DataType.Image.ToString())?.Item1;
 
-        internal object GeOutPutParamByName(string name, DataType type) => outputs.Find(o => o.Item1 == name && o.Item2 == type.ToString())?.Item3;
+        internal object GetOutPutParamByName(string name, DataType type) => outputs.Find(o => o.Item1 == name && o.Item2 == type.ToString())?.Item3;
 
         internal void AddOutPutParam(string name, string type, object value)
         {
@@ -44,7 +44,7 @@ namespace ZenviNo
         /// </summary>
         internal void Run()
         {
-            if (GeOutPutParamByName(GetoneImage(), DataType.Image) is HImage image) UI_Tool.M_instance.hwc_imageWindow.HobjectToHimage(image);
+            if (GetOutPutParamByName(GetoneImage(), DataType.Image) is HImage image) UI_Tool.M_instance.hwc_imageWindow.HobjectToHimage(image);
             foreach (ToolBase module in modules) module.ExeModule();
         }
     }

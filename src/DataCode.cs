@@ -35,7 +35,7 @@ namespace ZenviNo
         internal List<XYU> templatePose = new List<XYU>();
         internal string imageDirectoryPath;
         [NonSerialized]
-        internal HImage intputImage;
+        internal HImage inputImage;
         [NonSerialized]
         private Cthread unitCell;
         [NonSerialized]
@@ -196,13 +196,13 @@ namespace ZenviNo
             try
             {
                 if (sender == null) sender = new object();
-                unitCell = GetJoeName();
+                unitCell = GetJob();
                 if (Linkstring != null)
                 {
                     DataType indexof = UI_DataCode.Instance.linkControls1.DataType;
-                    sender = unitCell.GeOutPutParamByName(Linkstring, indexof);
-                    intputImage = (HImage)sender;
-                    if (intputImage != null && intputImage.IsInitialized())
+                    sender = unitCell.GetOutPutParamByName(Linkstring, indexof);
+                    inputImage = (HImage)sender;
+                    if (inputImage != null && inputImage.IsInitialized())
                     {
                         if (UI_DataCode.Instance.Visible)//判断是否显示窗口
                         {
@@ -210,7 +210,7 @@ namespace ZenviNo
                             // the job selected in the tree.
                             if (unitCell.jobName == Cthread.FindJobByName(UI_Tool.M_instance.jobView.SelectedNode.Text).jobName)
                             {
-                                UI_DataCode.Instance.hWindow_Final1.HobjectToHimage(intputImage);
+                                UI_DataCode.Instance.hWindow_Final1.HobjectToHimage(inputImage);
                             }
                         }
                     }
@@ -218,7 +218,7 @@ namespace ZenviNo
                 if (Linkstring0 != null)
                 {
                     DataType indexof0 = UI_DataCode.Instance.linkControls2.DataType;
-                    sender1 = unitCell.GeOutPutParamByName(Linkstring0, indexof0);
+                    sender1 = unitCell.GetOutPutParamByName(Linkstring0, indexof0);
                     // The position link may deliver a list of poses or a single pose. The list
                     // cast is tried first, and its failure falls through to the single-pose cast.
                     try
@@ -725,7 +725,7 @@ namespace ZenviNo
         /// <summary>
         /// 删除模板
         /// </summary>
-        internal void DelectModel()
+        internal void DeleteModel()
         {
             try
             {
@@ -753,7 +753,7 @@ namespace ZenviNo
         /// <summary>
         /// 读取选中模板
         /// </summary>
-        internal void ReadSelctModel()
+        internal void ReadSelectModel()
         {
             try
             {
@@ -770,7 +770,7 @@ namespace ZenviNo
                     ModelAfterTrainingReadModel = ReadselctModel.GetDataCode2dParam(GenparamNameReadModel);
                     UI_DataCode.Instance.dataGridView1.Rows.Clear();
                     // Parameter names and values are listed row by row in the same order, which
-                    // WriteSelctModel relies on when it reads the rows back.
+                    // WriteSelectModel relies on when it reads the rows back.
                     for (int i = 0; i < GenparamNameReadModel.Length; i++)
                     {
                         UI_DataCode.Instance.dataGridView1.Rows.Add(
@@ -791,7 +791,7 @@ namespace ZenviNo
         /// <summary>
         /// 写入参数进选中模板
         /// </summary>
-        internal void WriteSelctModel()
+        internal void WriteSelectModel()
         {
             try
             {
@@ -802,7 +802,7 @@ namespace ZenviNo
                 }
                 else
                 {
-                    // Every grid row filled by ReadSelctModel is written back as a name/value
+                    // Every grid row filled by ReadSelectModel is written back as a name/value
                     // pair. Each cell must hold a string, or the cast throws.
                     for (int i = 0; i < UI_DataCode.Instance.dataGridView1.Rows.Count; i++)
                     {
@@ -857,13 +857,13 @@ namespace ZenviNo
                 // Result keys are the 1-based row numbers ("1", "2", …) added in ExeModule, so
                 // clicked row 0 maps to key "1".
                 HObject symbolXLDs = D_stringAndRegion[(e.RowIndex + 1).ToString()];
-                UI_DataCode.Instance.hWindow_Final1.HobjectToHimage(intputImage);
+                UI_DataCode.Instance.hWindow_Final1.HobjectToHimage(inputImage);
                 UI_DataCode.Instance.hWindow_Final1.DispObj(symbolXLDs);
-                string str = UI_DataCode.Instance.dgv_barcordFindResult.Rows[index].Cells[0].Value.ToString();
+                string str = UI_DataCode.Instance.dgv_barcodeFindResult.Rows[index].Cells[0].Value.ToString();
                 // Cells 3 and 4 hold row and column, formatted "0.00". They place the text at the
                 // code centre.
-                double x = Convert.ToDouble(UI_DataCode.Instance.dgv_barcordFindResult.Rows[index].Cells[3].Value);
-                double y = Convert.ToDouble(UI_DataCode.Instance.dgv_barcordFindResult.Rows[index].Cells[4].Value);
+                double x = Convert.ToDouble(UI_DataCode.Instance.dgv_barcodeFindResult.Rows[index].Cells[3].Value);
+                double y = Convert.ToDouble(UI_DataCode.Instance.dgv_barcodeFindResult.Rows[index].Cells[4].Value);
                 UI_DataCode.Instance.hWindow_Final1.getHWindowControl().HalconWindow.SetTposition((int)x, (int)y);
                 UI_DataCode.Instance.hWindow_Final1.getHWindowControl().HalconWindow.WriteString($"{str}");
             }
@@ -887,7 +887,7 @@ namespace ZenviNo
                 {
                     // Outputs from the previous run are removed first, so a failed run does not
                     // pass on old values.
-                    DelectOutput();
+                    DeleteOutput();
                     if (UI_DataCode.Instance == null)
                     {
                         M_instance.OutputMsg("未实例，需要重新配置参数", Color.Red);
@@ -961,7 +961,7 @@ namespace ZenviNo
                         unitCell.ResultsDic[ModuleParam.ModuleName].Clear();
                     }
                     //长的检测流程图片没有运行过的判断
-                    if (intputImage == null || !intputImage.IsInitialized())
+                    if (inputImage == null || !inputImage.IsInitialized())
                     {
                         M_instance.OutputMsg("图像异常", Color.Red);
                         AddOutPutParam("模块运行状态", DataType.Bool.ToString(), false);
@@ -970,15 +970,15 @@ namespace ZenviNo
                     if (searchRegionType != RegionType.全图搜索)//仿射变换               
                     {
                         // ReduceDomain replaces the stored input image. The search then sees only
-                        // the rectangle, and later displays of intputImage use the reduced image
+                        // the rectangle, and later displays of inputImage use the reduced image
                         // until Getimage fetches a new one.
-                        intputImage = intputImage.ReduceDomain(SehRegion);
+                        inputImage = inputImage.ReduceDomain(SehRegion);
                     }
                     if (L_result == null) L_result = new List<DataCodeResult>();
                     L_result.Clear();
                     // Reading stops after CNum codes. The found contours, handles and strings come
                     // back in the same order, and the loop below pairs them by index.
-                    m_SymbolXLDs = intputImage.FindDataCode2d(ReadselctModel, "stop_after_result_num", CNum, out ResultHandles, out DecodedDataStrings);
+                    m_SymbolXLDs = inputImage.FindDataCode2d(ReadselctModel, "stop_after_result_num", CNum, out ResultHandles, out DecodedDataStrings);
                     if (Cboolxld)
                     {
                         if (UI_DataCode.Instance.Visible)
@@ -1033,20 +1033,20 @@ namespace ZenviNo
                     if (D_stringAndRegion == null) D_stringAndRegion = new Dictionary<string, HObject>();
                     D_stringAndRegion.Clear();
                     if (UI_DataCode.Instance.Visible)
-                        UI_DataCode.Instance.dgv_barcordFindResult.Rows.Clear();
+                        UI_DataCode.Instance.dgv_barcodeFindResult.Rows.Clear();
                     //更新datagridview的结果
                     for (int i = 0; i < L_result.Count; i++)
                     {
                         if (UI_DataCode.Instance.Visible)
                         {
 
-                            UI_DataCode.Instance.dgv_barcordFindResult.Rows.Add();
-                            UI_DataCode.Instance.dgv_barcordFindResult.Rows[i].Cells[0].Value = L_result[i].ResultString;
-                            UI_DataCode.Instance.dgv_barcordFindResult.Rows[i].Cells[1].Value = L_result[i].ResultString.Length;
-                            UI_DataCode.Instance.dgv_barcordFindResult.Rows[i].Cells[2].Value = L_result[i].DatacodeType.ToString();
-                            UI_DataCode.Instance.dgv_barcordFindResult.Rows[i].Cells[3].Value = L_result[i].DataRow.ToString("0.00");
-                            UI_DataCode.Instance.dgv_barcordFindResult.Rows[i].Cells[4].Value = L_result[i].DataCol.ToString("0.00");
-                            UI_DataCode.Instance.dgv_barcordFindResult.Rows[i].Cells[5].Value = L_result[i].DataAngle.ToString("0.00");
+                            UI_DataCode.Instance.dgv_barcodeFindResult.Rows.Add();
+                            UI_DataCode.Instance.dgv_barcodeFindResult.Rows[i].Cells[0].Value = L_result[i].ResultString;
+                            UI_DataCode.Instance.dgv_barcodeFindResult.Rows[i].Cells[1].Value = L_result[i].ResultString.Length;
+                            UI_DataCode.Instance.dgv_barcodeFindResult.Rows[i].Cells[2].Value = L_result[i].DatacodeType.ToString();
+                            UI_DataCode.Instance.dgv_barcodeFindResult.Rows[i].Cells[3].Value = L_result[i].DataRow.ToString("0.00");
+                            UI_DataCode.Instance.dgv_barcodeFindResult.Rows[i].Cells[4].Value = L_result[i].DataCol.ToString("0.00");
+                            UI_DataCode.Instance.dgv_barcodeFindResult.Rows[i].Cells[5].Value = L_result[i].DataAngle.ToString("0.00");
                         }
                         D_stringAndRegion.Add((i + 1).ToString(), L_result[i].DataXld);
                         double delY = 0;

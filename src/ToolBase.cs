@@ -21,7 +21,7 @@ namespace ZenviNo
         {
             ModuleParam.ProjectID = UI_Tool.M_instance.jobView.SelectedNode.Text;
             ModuleParam.tooltype = GetType().GetCustomAttribute<DisplayNameAttribute>().DisplayName;
-            ModuleParam.ModuleName = ModuleParam.tooltype + (GetJoeName().modules.Count + 1);
+            ModuleParam.ModuleName = ModuleParam.tooltype + (GetJob().modules.Count + 1);
         }
 
         public virtual bool ExeModule() => true;
@@ -29,11 +29,11 @@ namespace ZenviNo
         /// <summary>
         /// Adds or replaces this module's output, named "ModuleName.name" in its job.
         /// </summary>
-        internal void AddOutPutParam(string name, string type, object value) => GetJoeName().AddOutPutParam(ModuleParam.ModuleName + "." + name, type, value);
+        internal void AddOutPutParam(string name, string type, object value) => GetJob().AddOutPutParam(ModuleParam.ModuleName + "." + name, type, value);
 
-        internal void DelectOutput() => GetJoeName().outputs.RemoveAll(o => o.Item1.StartsWith(ModuleParam.ModuleName + "."));
+        internal void DeleteOutput() => GetJob().outputs.RemoveAll(o => o.Item1.StartsWith(ModuleParam.ModuleName + "."));
 
-        internal Cthread GetJoeName() => Cthread.FindJobByName(ModuleParam.ProjectID);
+        internal Cthread GetJob() => Cthread.FindJobByName(ModuleParam.ProjectID);
 
         internal UI_Tool GetImageWindowControl() => UI_Tool.M_instance;
 

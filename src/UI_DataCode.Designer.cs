@@ -18,7 +18,7 @@ namespace ZenviNo
         private void InitializeComponent()
         {
             this.hWindow_Final1 = new ViewWindow.Model.HWindow_Final();
-            this.dgv_barcordFindResult = new System.Windows.Forms.DataGridView();
+            this.dgv_barcodeFindResult = new System.Windows.Forms.DataGridView();
             this.label1 = new System.Windows.Forms.Label();
             this.linkControls1 = new ZenviNo.LinkControls();
             this.label2 = new System.Windows.Forms.Label();
@@ -36,7 +36,7 @@ namespace ZenviNo
             this.GS1AztecCode = new System.Windows.Forms.CheckBox();
             this.btn_createModel = new System.Windows.Forms.Button();
             this.Modelselect = new System.Windows.Forms.ComboBox();
-            this.btn_delectModel = new System.Windows.Forms.Button();
+            this.btn_deleteModel = new System.Windows.Forms.Button();
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
             this.btn_writeModel = new System.Windows.Forms.Button();
             this.btn_standard = new System.Windows.Forms.Button();
@@ -53,7 +53,7 @@ namespace ZenviNo
             this.cRadioBox2 = new System.Windows.Forms.RadioButton();
             this.btn_run = new System.Windows.Forms.Button();
             this.cTextBox1 = new ZenviNo.CTextBox();
-            ((System.ComponentModel.ISupportInitialize)(this.dgv_barcordFindResult)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgv_barcodeFindResult)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cNumericUpDown6)).BeginInit();
             this.SuspendLayout();
@@ -63,18 +63,18 @@ namespace ZenviNo
             this.hWindow_Final1.Location = new System.Drawing.Point(10, 10);
             this.hWindow_Final1.Size = new System.Drawing.Size(560, 420);
             // 
-            // dgv_barcordFindResult
+            // dgv_barcodeFindResult
             // 
-            this.dgv_barcordFindResult.AllowUserToAddRows = false;
-            this.dgv_barcordFindResult.ReadOnly = true;
-            this.dgv_barcordFindResult.Columns.Add("ResultString", "字符");
-            this.dgv_barcordFindResult.Columns.Add("Length", "长度");
-            this.dgv_barcordFindResult.Columns.Add("Type", "类型");
-            this.dgv_barcordFindResult.Columns.Add("Row", "行");
-            this.dgv_barcordFindResult.Columns.Add("Col", "列");
-            this.dgv_barcordFindResult.Columns.Add("Angle", "角度");
-            this.dgv_barcordFindResult.Location = new System.Drawing.Point(10, 440);
-            this.dgv_barcordFindResult.Size = new System.Drawing.Size(560, 170);
+            this.dgv_barcodeFindResult.AllowUserToAddRows = false;
+            this.dgv_barcodeFindResult.ReadOnly = true;
+            this.dgv_barcodeFindResult.Columns.Add("ResultString", "字符");
+            this.dgv_barcodeFindResult.Columns.Add("Length", "长度");
+            this.dgv_barcodeFindResult.Columns.Add("Type", "类型");
+            this.dgv_barcodeFindResult.Columns.Add("Row", "行");
+            this.dgv_barcodeFindResult.Columns.Add("Col", "列");
+            this.dgv_barcodeFindResult.Columns.Add("Angle", "角度");
+            this.dgv_barcodeFindResult.Location = new System.Drawing.Point(10, 440);
+            this.dgv_barcodeFindResult.Size = new System.Drawing.Size(560, 170);
             // 
             // label1, linkControls1: the image link
             // 
@@ -127,14 +127,14 @@ namespace ZenviNo
             this.btn_createModel.Size = new System.Drawing.Size(365, 25);
             this.btn_createModel.Text = "创建模型";
             // 
-            // Modelselect, btn_delectModel
+            // Modelselect, btn_deleteModel
             // 
             this.Modelselect.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.Modelselect.Location = new System.Drawing.Point(580, 208);
             this.Modelselect.Size = new System.Drawing.Size(285, 21);
-            this.btn_delectModel.Location = new System.Drawing.Point(870, 206);
-            this.btn_delectModel.Size = new System.Drawing.Size(75, 25);
-            this.btn_delectModel.Text = "删除模型";
+            this.btn_deleteModel.Location = new System.Drawing.Point(870, 206);
+            this.btn_deleteModel.Size = new System.Drawing.Size(75, 25);
+            this.btn_deleteModel.Text = "删除模型";
             // 
             // dataGridView1: the selected model's parameters
             // 
@@ -207,14 +207,14 @@ namespace ZenviNo
             // 
             this.ClientSize = new System.Drawing.Size(960, 620);
             this.Controls.AddRange(new System.Windows.Forms.Control[] {
-                this.hWindow_Final1, this.dgv_barcordFindResult, this.label1, this.linkControls1, this.label2, this.linkControls2,
+                this.hWindow_Final1, this.dgv_barcodeFindResult, this.label1, this.linkControls1, this.label2, this.linkControls2,
                 this.tbx_imagePath, this.btn_selectPath, this.Allcheck, this.DataMatrixECC200, this.QRCode, this.MicroQRCode,
                 this.PDF417, this.AztecCode, this.GS1DataMatrix, this.GS1QRCode, this.GS1AztecCode, this.btn_createModel,
-                this.Modelselect, this.btn_delectModel, this.dataGridView1, this.btn_writeModel, this.btn_standard, this.btn_enhanced,
+                this.Modelselect, this.btn_deleteModel, this.dataGridView1, this.btn_writeModel, this.btn_standard, this.btn_enhanced,
                 this.btn_maximum, this.label3, this.cNumericUpDown6, this.label4, this.comboBox1, this.cCheckBox2, this.cCheckBox3,
                 this.cCheckBox4, this.cRadioBox1, this.cRadioBox2, this.btn_run, this.cTextBox1 });
             this.Text = "识别二维码";
-            ((System.ComponentModel.ISupportInitialize)(this.dgv_barcordFindResult)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgv_barcodeFindResult)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.cNumericUpDown6)).EndInit();
             this.ResumeLayout(false);
@@ -224,7 +224,7 @@ namespace ZenviNo
         #endregion
 
         internal ViewWindow.Model.HWindow_Final hWindow_Final1;
-        internal System.Windows.Forms.DataGridView dgv_barcordFindResult;
+        internal System.Windows.Forms.DataGridView dgv_barcodeFindResult;
         private System.Windows.Forms.Label label1;
         internal ZenviNo.LinkControls linkControls1;
         private System.Windows.Forms.Label label2;
@@ -242,7 +242,7 @@ namespace ZenviNo
         internal System.Windows.Forms.CheckBox GS1AztecCode;
         internal System.Windows.Forms.Button btn_createModel;
         internal System.Windows.Forms.ComboBox Modelselect;
-        internal System.Windows.Forms.Button btn_delectModel;
+        internal System.Windows.Forms.Button btn_deleteModel;
         internal System.Windows.Forms.DataGridView dataGridView1;
         internal System.Windows.Forms.Button btn_writeModel;
         internal System.Windows.Forms.Button btn_standard;

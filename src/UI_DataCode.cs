@@ -19,15 +19,15 @@ namespace ZenviNo
         {
             InitializeComponent();
             Instance = this;
-            linkControls1.DropDown += (s, e) => linkControls1.Fill(module.GetJoeName());
-            linkControls2.DropDown += (s, e) => linkControls2.Fill(module.GetJoeName());
+            linkControls1.DropDown += (s, e) => linkControls1.Fill(module.GetJob());
+            linkControls2.DropDown += (s, e) => linkControls2.Fill(module.GetJob());
             linkControls1.SelectedIndexChanged += (s, e) => Set(() => { module.Linkstring = (string)linkControls1.SelectedItem; module.Getimage(); });
             linkControls2.SelectedIndexChanged += (s, e) => Set(() => { module.Linkstring0 = (string)linkControls2.SelectedItem; module.Getimage(); module.DataUp(); });
             btn_selectPath.Click += (s, e) => module.Selectpath();
             btn_createModel.Click += (s, e) => module.CreateDataModel();
-            Modelselect.SelectedIndexChanged += (s, e) => { if (Modelselect.SelectedItem != null) Set(module.ReadSelctModel); };
-            btn_delectModel.Click += (s, e) => module.DelectModel();
-            btn_writeModel.Click += (s, e) => module.WriteSelctModel();
+            Modelselect.SelectedIndexChanged += (s, e) => { if (Modelselect.SelectedItem != null) Set(module.ReadSelectModel); };
+            btn_deleteModel.Click += (s, e) => module.DeleteModel();
+            btn_writeModel.Click += (s, e) => module.WriteSelectModel();
             btn_standard.Click += (s, e) => module.OverSetModel("standard_recognition");
             btn_enhanced.Click += (s, e) => module.OverSetModel("enhanced_recognition");
             btn_maximum.Click += (s, e) => module.OverSetModel("maximum_recognition");
@@ -47,7 +47,7 @@ namespace ZenviNo
                 regions = cRadioBox1.Checked ? new List<ROI>() : module.L_regions;
             });
             btn_run.Click += (s, e) => module.ExeModule();
-            dgv_barcordFindResult.CellClick += (s, e) => module.Click_Result_Dgv(e);
+            dgv_barcodeFindResult.CellClick += (s, e) => module.Click_Result_Dgv(e);
             FormClosing += (s, e) => { if (e.CloseReason == CloseReason.UserClosing) { e.Cancel = true; Hide(); } };
         }
 
@@ -74,7 +74,7 @@ namespace ZenviNo
             this.module = module;
             Modelselect.Items.Clear();
             dataGridView1.Rows.Clear();
-            dgv_barcordFindResult.Rows.Clear();
+            dgv_barcodeFindResult.Rows.Clear();
             linkControls1.Text = module.Linkstring;
             linkControls2.Text = module.Linkstring0;
             regions = new List<ROI>();

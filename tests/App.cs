@@ -62,9 +62,9 @@ namespace ZenviNo.Tests
             Dialog.Modelselect.SelectedIndex = Dialog.Modelselect.Items.Count - 1;
         }
 
-        internal static object Output(DataCode module, string name, DataType type) => module.GetJoeName().GeOutPutParamByName(module.ModuleParam.ModuleName + "." + name, type);
+        internal static object Output(DataCode module, string name, DataType type) => module.GetJob().GetOutPutParamByName(module.ModuleParam.ModuleName + "." + name, type);
 
-        internal static string[] Found => Dialog.dgv_barcordFindResult.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+        internal static string[] Found => Dialog.dgv_barcodeFindResult.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
 
         /// <summary>
         /// Pixels that are not grey: what was drawn over the image in colour.

@@ -51,7 +51,7 @@ namespace ZenviNo.Tests
             App.Main.OpenImage(Two);
             Cthread job = App.Main.SelectedJob;
             Assert.Equal("图像", job.GetoneImage());
-            Assert.True(((HImage)job.GeOutPutParamByName("图像", DataType.Image)).IsInitialized());
+            Assert.True(((HImage)job.GetOutPutParamByName("图像", DataType.Image)).IsInitialized());
         }
 
         [Fact]
@@ -80,7 +80,7 @@ namespace ZenviNo.Tests
             Assert.Equal(Color.Red.ToArgb(), App.Dialog.comboBox1.BackColor.ToArgb());
             Assert.False(App.Dialog.cCheckBox3.Checked);
             Assert.True(App.Dialog.cRadioBox1.Checked);
-            Assert.True(module.intputImage.IsInitialized());
+            Assert.True(module.inputImage.IsInitialized());
         }
 
         [Fact]
@@ -124,7 +124,7 @@ namespace ZenviNo.Tests
         static (string, string)[] Grid() => App.Dialog.dataGridView1.Rows.Cast<DataGridViewRow>().Select(r => ((string)r.Cells[0].Value, (string)r.Cells[1].Value)).ToArray();
 
         [Fact]
-        public void ReadSelctModel_ShowsTheModelsParameters()
+        public void ReadSelectModel_ShowsTheModelsParameters()
         {
             App.Module(Two);
             App.Train(Two, App.Dialog.QRCode);
@@ -135,7 +135,7 @@ namespace ZenviNo.Tests
         }
 
         [Fact]
-        public void WriteSelctModel_WritesTheEditedRowsToTheFile()
+        public void WriteSelectModel_WritesTheEditedRowsToTheFile()
         {
             App.Module(Two);
             App.Train(Two, App.Dialog.QRCode);
@@ -158,14 +158,14 @@ namespace ZenviNo.Tests
         }
 
         [Fact]
-        public void DelectModel_RemovesFileAndEntry_AsksWhenNothingIsChosen()
+        public void DeleteModel_RemovesFileAndEntry_AsksWhenNothingIsChosen()
         {
             App.Module(Two);
             App.Train(Two, App.Dialog.QRCode);
-            App.Dialog.btn_delectModel.PerformClick();
+            App.Dialog.btn_deleteModel.PerformClick();
             Assert.Empty(Directory.GetFiles(App.Models));
             Assert.Empty(App.Dialog.Modelselect.Items);
-            App.Dialog.btn_delectModel.PerformClick();
+            App.Dialog.btn_deleteModel.PerformClick();
             Assert.EndsWith("请选中条码名称", App.LastOutput);
         }
 
@@ -175,7 +175,7 @@ namespace ZenviNo.Tests
             DataCode module = TwoCodesInTheWholeImage();
             App.Dialog.btn_run.PerformClick();
             Assert.Equal(new[] { "FIRST-1", "SECOND-2" }, App.Found.OrderBy(s => s));
-            var first = App.Dialog.dgv_barcordFindResult.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "FIRST-1").Cells;
+            var first = App.Dialog.dgv_barcodeFindResult.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "FIRST-1").Cells;
             Assert.Equal(240, double.Parse((string)first[3].Value), 0);
             Assert.Equal(150, double.Parse((string)first[4].Value), 0);
             Assert.Equal(20, double.Parse((string)first[5].Value), 0);
@@ -205,7 +205,7 @@ namespace ZenviNo.Tests
             App.Dialog.btn_run.PerformClick();
             int row = System.Array.IndexOf(App.Found, "SECOND-2");
             typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(App.Dialog.dgv_barcordFindResult, new object[] { new DataGridViewCellEventArgs(0, row) });
+                .Invoke(App.Dialog.dgv_barcodeFindResult, new object[] { new DataGridViewCellEventArgs(0, row) });
             // SECOND-2 stands right of the middle of the 560 px wide window, FIRST-1 left of it.
             Assert.Equal(0, App.Coloured(App.Dialog.hWindow_Final1.hWindowControl, 0, 280));
             Assert.NotEqual(0, App.Coloured(App.Dialog.hWindow_Final1.hWindowControl, 280, 560));
@@ -235,7 +235,7 @@ namespace ZenviNo.Tests
             DataCode module = App.Module(image);
             App.Train(image, App.Dialog.QRCode);
             App.Dialog.cNumericUpDown6.Value = 2;
-            Cthread job = module.GetJoeName();
+            Cthread job = module.GetJob();
             void Upstream(float row, float col, double u)
             {
                 var pose = new XYU { U = u };
@@ -259,7 +259,7 @@ namespace ZenviNo.Tests
         {
             DataCode module = TwoCodesInTheWholeImage();
             App.Dialog.Hide();
-            Cthread job = module.GetJoeName();
+            Cthread job = module.GetJob();
             job.Run();
             Solution.Save(UI_Tool.SolutionPath);
             App.Main.AddJob();
