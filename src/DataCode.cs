@@ -39,9 +39,9 @@ namespace ZenviNo
         [NonSerialized]
         private Cthread unitCell;
         [NonSerialized]
-        private object sender;
+        private object linkedImage;
         [NonSerialized]
-        private object sender1;
+        private object linkedPose;
         HRegion SehRegion = new HRegion();
 
 
@@ -178,7 +178,7 @@ namespace ZenviNo
             // The current upstream pose is stored as the teaching pose when an upstream list or a
             // single upstream pose was received. Later runs measure the part's movement against
             // this pose.
-            if (L_result0.Count != 0 || sender1 is XYU)
+            if (L_result0.Count != 0 || linkedPose is XYU)
             {
                 this.templatePose.Clear();
                 XYU w = new XYU();
@@ -195,13 +195,13 @@ namespace ZenviNo
         {
             try
             {
-                if (sender == null) sender = new object();
+                if (linkedImage == null) linkedImage = new object();
                 unitCell = GetJob();
                 if (Linkstring != null)
                 {
                     DataType indexof = UI_DataCode.Instance.linkControls1.DataType;
-                    sender = unitCell.GetOutPutParamByName(Linkstring, indexof);
-                    inputImage = (HImage)sender;
+                    linkedImage = unitCell.GetOutPutParamByName(Linkstring, indexof);
+                    inputImage = (HImage)linkedImage;
                     if (inputImage != null && inputImage.IsInitialized())
                     {
                         if (UI_DataCode.Instance.Visible)//判断是否显示窗口
@@ -218,13 +218,13 @@ namespace ZenviNo
                 if (Linkstring0 != null)
                 {
                     DataType indexof0 = UI_DataCode.Instance.linkControls2.DataType;
-                    sender1 = unitCell.GetOutPutParamByName(Linkstring0, indexof0);
+                    linkedPose = unitCell.GetOutPutParamByName(Linkstring0, indexof0);
                     // The position link may deliver a list of poses or a single pose. The list
                     // cast is tried first, and its failure falls through to the single-pose cast.
                     try
                     {
                         point1 = new XYU();
-                        L_result0 = (List<XYU>)sender1;
+                        L_result0 = (List<XYU>)linkedPose;
                         // From a list, only the first pose is used. An empty list leaves point1 at
                         // its fresh default.
                         if (L_result0.Count > 0)
@@ -236,7 +236,7 @@ namespace ZenviNo
                     }
                     catch
                     {
-                        L_result1 = (XYU)sender1;
+                        L_result1 = (XYU)linkedPose;
                         point1.Point.X = L_result1.Point.X;
                         point1.Point.Y = L_result1.Point.Y;
                         point1.U = L_result1.U;
@@ -412,7 +412,7 @@ namespace ZenviNo
                     // sample image. An empty DecodedDataStrings means this symbology did not read
                     // it.
                     m_SymbolXLDs = DataMatrixECC200ID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
-                    Selectmodelpath = DatacodeModel + Name + "模板" + randnum() + ".dcm";
+                    Selectmodelpath = DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm";
                     if ((!Directory.Exists(DatacodeModel)))
                     {
                         Directory.CreateDirectory(DatacodeModel);
@@ -423,9 +423,9 @@ namespace ZenviNo
                         // written, so the stored model reads both dark-on-light and light-on-dark
                         // codes.
                         DataMatrixECC200ID.SetDataCode2dParam("polarity", "any");
-                        DataMatrixECC200ID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
-                        DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                        UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum()+ ".dcm");
+                        DataMatrixECC200ID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
+                        DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                        UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber()+ ".dcm");
                     }
                     if (DecodedDataStrings.Length == 0)
                     {
@@ -433,9 +433,9 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             QRCodeID.SetDataCode2dParam("polarity", "any");
-                            QRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            QRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                     }
                     if (DecodedDataStrings.Length == 0)
@@ -444,10 +444,10 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             MicroQRCodeID.SetDataCode2dParam("polarity", "any");
-                            MicroQRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
+                            MicroQRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
 
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                     }
                     if (DecodedDataStrings.Length == 0)
@@ -456,9 +456,9 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             PDF417ID.SetDataCode2dParam("polarity", "any");
-                            PDF417ID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            PDF417ID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                     }
                     if (DecodedDataStrings.Length == 0)
@@ -467,10 +467,10 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             AztecCodeID.SetDataCode2dParam("polarity", "any");
-                            AztecCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
+                            AztecCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
 
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                     }
                     if (DecodedDataStrings.Length == 0)
@@ -479,10 +479,10 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             GS1DataMatrixID.SetDataCode2dParam("polarity", "any");
-                            GS1DataMatrixID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
+                            GS1DataMatrixID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
 
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                     }
                     if (DecodedDataStrings.Length == 0)
@@ -491,10 +491,10 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             GS1QRCodeID.SetDataCode2dParam("polarity", "any");
-                            GS1QRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
+                            GS1QRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
 
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                     }
                     if (DecodedDataStrings.Length == 0)
@@ -503,9 +503,9 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             GS1AztecCodeID.SetDataCode2dParam("polarity", "any");
-                            GS1AztecCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            GS1AztecCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                         else
                         {
@@ -530,9 +530,9 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             DataMatrixECC200ID.SetDataCode2dParam("polarity", "any");
-                            DataMatrixECC200ID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            DataMatrixECC200ID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                         else
                         {
@@ -548,9 +548,9 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             QRCodeID.SetDataCode2dParam("polarity", "any");
-                            QRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            QRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                         else
                         {
@@ -566,10 +566,10 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             MicroQRCodeID.SetDataCode2dParam("polarity", "any");
-                            MicroQRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
+                            MicroQRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
 
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                         else
                         {
@@ -585,9 +585,9 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             PDF417ID.SetDataCode2dParam("polarity", "any");
-                            PDF417ID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            PDF417ID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                         else
                         {
@@ -603,10 +603,10 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             AztecCodeID.SetDataCode2dParam("polarity", "any");
-                            AztecCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
+                            AztecCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
 
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                         else
                         {
@@ -622,10 +622,10 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             GS1DataMatrixID.SetDataCode2dParam("polarity", "any");
-                            GS1DataMatrixID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
+                            GS1DataMatrixID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
 
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                         else
                         {
@@ -641,10 +641,10 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             GS1QRCodeID.SetDataCode2dParam("polarity", "any");
-                            GS1QRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
+                            GS1QRCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
 
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                         else
                         {
@@ -660,9 +660,9 @@ namespace ZenviNo
                         if (DecodedDataStrings.Length > 0)
                         {
                             GS1AztecCodeID.SetDataCode2dParam("polarity", "any");
-                            GS1AztecCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + randnum() + ".dcm");
-                            DataCodelname.Add(Name + "模板" + randnum() + ".dcm");
-                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + randnum() + ".dcm");
+                            GS1AztecCodeID.WriteDataCode2dModel(DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm");
+                            DataCodelname.Add(Name + "模板" + FreeModelNumber() + ".dcm");
+                            UI_DataCode.Instance.Modelselect.Items.Add(Name + "模板" + FreeModelNumber() + ".dcm");
                         }
                         else
                         {
@@ -680,10 +680,10 @@ namespace ZenviNo
             }
         }
         /// <summary>
-        /// 生成随机数
+        /// 取最小的未用模板编号
         /// </summary>
         /// <returns></returns>
-        internal int randnum()
+        internal int FreeModelNumber()
         {
             // Returns the lowest number from 0 up that no listed model name uses after its "板"
             // character. For example, with "A模板0.dcm" and "A模板1.dcm" listed it returns 2. The
@@ -1091,7 +1091,7 @@ namespace ZenviNo
                                 HOperatorSet.DispArrow(UI_DataCode.Instance.hWindow_Final1.getHWindowControl().HalconWindow, L_result[i].DataRow, L_result[i].DataCol, L_result[i].DataRow + delY, L_result[i].DataCol - delX, 1);
                             else
                             {
-                                if (Solution.starfrom)
+                                if (Solution.mainWindowStarted)
                                     HOperatorSet.DispArrow(base.GetImageWindowControl().hwc_imageWindow.hWindowControl.HalconWindow, L_result[i].DataRow, L_result[i].DataCol, L_result[i].DataRow + delY, L_result[i].DataCol - delX, 1);
                             }
                         }

@@ -13,7 +13,7 @@ namespace ZenviNo
         /// <summary>
         /// True once the main window has started.
         /// </summary>
-        internal static bool starfrom;
+        internal static bool mainWindowStarted;
 
         internal static void Save(string path)
         {

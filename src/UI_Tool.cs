@@ -56,7 +56,7 @@ namespace ZenviNo
             jobView.AfterSelect += (s, e) => ShowModules();
             new UI_DataCode();
             AddJob();
-            Solution.starfrom = true;
+            Solution.mainWindowStarted = true;
         }
 
         void AddButton(Control bar, string text, Action click)
