@@ -261,7 +261,7 @@ namespace ZenviNo
                 Loadfrom = true;
                 if (DataCodelname == null) DataCodelname = new List<string>(); else DataCodelname.Clear();
                 if (DatacodeModel == string.Empty) DatacodeModel = Path.Combine(Environment.CurrentDirectory, @"DataCodeModel\");
-                if ((!Directory.Exists(DatacodeModel)))
+                if (!Directory.Exists(DatacodeModel))
                 {
                     Directory.CreateDirectory(DatacodeModel);
                 }
@@ -270,7 +270,7 @@ namespace ZenviNo
                 {
                     FileInfo file = new FileInfo(item);
                     // Only files ending in ".dcm" are listed as code models.
-                    if (!file.Name.EndsWith("."+"dcm")) continue;
+                    if (!file.Name.EndsWith(".dcm")) continue;
                     DataCodelname.Add(file.Name);
                 }
                 for (int i = 0; i < DataCodelname.Count; i++)
@@ -413,7 +413,7 @@ namespace ZenviNo
                     // it.
                     m_SymbolXLDs = DataMatrixECC200ID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
                     Selectmodelpath = DatacodeModel + Name + "模板" + FreeModelNumber() + ".dcm";
-                    if ((!Directory.Exists(DatacodeModel)))
+                    if (!Directory.Exists(DatacodeModel))
                     {
                         Directory.CreateDirectory(DatacodeModel);
                     }
@@ -517,7 +517,7 @@ namespace ZenviNo
                 {
                     // Without "all", every checked symbology is trained on its own. Each success
                     // writes its own .dcm file, and each failure shows its own message.
-                    if ((!Directory.Exists(DatacodeModel)))
+                    if (!Directory.Exists(DatacodeModel))
                     {
                         Directory.CreateDirectory(DatacodeModel);
                     }
@@ -774,7 +774,7 @@ namespace ZenviNo
                     for (int i = 0; i < GenparamNameReadModel.Length; i++)
                     {
                         UI_DataCode.Instance.dataGridView1.Rows.Add(
-                        ((object[])GenparamNameReadModel.ToOArr())[i],
+                        GenparamNameReadModel.ToOArr()[i],
                         ModelAfterTrainingReadModel.ToSArr()[i]);
                     }
                 }
@@ -852,7 +852,7 @@ namespace ZenviNo
                 // A click on the header row has index −1 and is ignored.
                 if (e.RowIndex == -1) { return; }
                 UI_DataCode.Instance.hWindow_Final1.ClearWindow();
-                int index = e.RowIndex;//根据左侧序号确定此时是那个对应的Hconobjeckt
+                int index = e.RowIndex;//根据左侧序号确定此时是那个对应的HObject
 
                 // Result keys are the 1-based row numbers ("1", "2", …) added in ExeModule, so
                 // clicked row 0 maps to key "1".
@@ -865,7 +865,7 @@ namespace ZenviNo
                 double x = Convert.ToDouble(UI_DataCode.Instance.dgv_barcodeFindResult.Rows[index].Cells[3].Value);
                 double y = Convert.ToDouble(UI_DataCode.Instance.dgv_barcodeFindResult.Rows[index].Cells[4].Value);
                 UI_DataCode.Instance.hWindow_Final1.getHWindowControl().HalconWindow.SetTposition((int)x, (int)y);
-                UI_DataCode.Instance.hWindow_Final1.getHWindowControl().HalconWindow.WriteString($"{str}");
+                UI_DataCode.Instance.hWindow_Final1.getHWindowControl().HalconWindow.WriteString(str);
             }
             catch (Exception ex)
             {
@@ -1008,7 +1008,7 @@ namespace ZenviNo
                         L_result.Add(dt);
                         if (Cboolstr)
                         {
-                            //  利用ImwindowEX的Dispstr方法显示结果,默认为绿色
+                            //  利用HWindow_Final的Dispstr方法显示结果,默认为绿色
                             if (UI_DataCode.Instance.Visible)
                             {
                                 if (Colors == null) Colors = "green";
@@ -1020,11 +1020,9 @@ namespace ZenviNo
                                 if (Colors == null) Colors = "green";
                                 if (!Operatoolrun) GetImageWindowControl().hwc_imageWindow.Dispstr(10 + 15 * i, 10, Colors, 10, "仿宋", dt.ResultString);
                             }
-                            string ss = string.Empty;
                             // The display string is built as "80;0;color;20;text" for the output
                             // parameter named by the 1-based result index.
-                            ss = $@"80;0;{Colors};{20};{dt.ResultString}";
-                            AddOutPutParam(Convert.ToString(i + 1), DataType.DispString.ToString(), ss);
+                            AddOutPutParam(Convert.ToString(i + 1), DataType.DispString.ToString(), $"80;0;{Colors};20;{dt.ResultString}");
                         }
 
 
