@@ -10,7 +10,7 @@ using Xunit;
 namespace ZenviNo.Tests
 {
     /// <summary>
-    /// One test per job of JOBS.md, through the program's own windows and classes.
+    /// One test per job of the program, through its own windows and classes.
     /// </summary>
     public class JobTests
     {
